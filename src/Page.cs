@@ -23,9 +23,9 @@ namespace WindStylePlayer
             }
             else
             {                
-                this.music.Source = new Uri(music);
+                this.music.Source = new Uri(music, UriKind.RelativeOrAbsolute);
                 BitmapImage img = new BitmapImage();
-                img.UriSource = new Uri(cover);
+                img.UriSource = new Uri(cover, UriKind.RelativeOrAbsolute);
                 this.img_Cover.Source = img;
 
                 this.tb_Title.Text = title;

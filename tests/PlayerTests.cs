@@ -35,13 +35,13 @@ namespace WindStylePlayer.Tests
             Assert.Equal("http://localhost/c.png", ((Image)this.plugin.Page.FindName("img_Cover")).Source.UriSource.OriginalString);
             Assert.Equal("http://localhost/a.mp3", music.Source.OriginalString);
             Assert.Equal(MediaElementState.Closed, music.CurrentState);
-            Assert.Equal(MediaElementState.Playing, this.Start(Song + "true").CurrentState);
+            Assert.Equal(MediaElementState.Playing, this.Start("music=a.mp3,cover=c.png,auto=true").CurrentState);
         }
 
         [Fact]
         public void MissingCoverAsksForTheUrl()
         {
-            Assert.Null(this.Start("music=http://localhost/a.mp3").Source);
+            Assert.Null(this.Start("music=a.mp3").Source);
             Assert.Equal("请输入正确的URL", ((TextBlock)this.plugin.Page.FindName("tb_Title")).Text);
         }
 
