@@ -13,7 +13,7 @@ namespace WindStylePlayer
         private bool playing = false;
         private bool loop = true;
 
-        public Page(string music, string cover, string title, bool autoPlay, bool _loop)
+        public Page(string music, string cover, string title, bool autoPlay, bool loop)
         {
             InitializeComponent();
 
@@ -32,7 +32,7 @@ namespace WindStylePlayer
 
                 this.music.AutoPlay = autoPlay;
                 this.playing = autoPlay;
-                this.loop = _loop;
+                this.loop = loop;
 
             }
         }
