@@ -74,7 +74,7 @@ namespace WindStylePlayer
         private void music_MediaEnded(object sender, RoutedEventArgs e)
         {
             this.playing = false;
-            this.music.Position = new TimeSpan(0L);
+            this.music.Position = TimeSpan.Zero;
 
             if (loop)
             {
